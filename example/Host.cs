@@ -13,10 +13,8 @@ public static class Host
 	// The pay table's rows "1".."10", named as GameplayScene.CheckHand names the hands.
 	static readonly string[] HandNames = { "ROYAL FLUSH", "FOUR DEUCES", "WILD ROYAL FLUSH", "FIVE OF A KIND", "STRAIGHT FLUSH", "FOUR OF A KIND", "FULL HOUSE", "FLUSH", "STRAIGHT", "THREE OF A KIND" };
 
-	// The table's script and its sound and quit buttons, once scene 1 is built.
+	// The table's script, once scene 1 is built.
 	public static GameplayScene Table;
-	static GameObject SoundButton;
-	static GameObject QuitButton;
 	static bool Quit;
 
 	public static void Main()
@@ -66,9 +64,9 @@ public static class Host
 		else if (command == "deal")
 			Engine.Click(Table.DealButton.gameObject);
 		else if (command == "sound")
-			Engine.Click(SoundButton);
+			Engine.Click(Table.transform.Find("SoundButton").gameObject);
 		else if (command == "quit")
-			Engine.Click(QuitButton);
+			Engine.Click(Table.transform.Find("QuitButton").gameObject);
 		else if (int.TryParse(command, out slot) && slot >= 1 && slot <= slots.Count)
 			Engine.Click(slots[slot - 1]);
 		else
@@ -184,10 +182,8 @@ public static class Host
 		Table.GameOverDisplay.SetActive(false);
 		Table.BetButton = AddButton(root, "BetButton", "BET ONE", Table.BetOneClicked);
 		Table.DealButton = AddButton(root, "DealButton", "DEAL", Table.DealNewHand);
-		Button sound = AddButton(root, "SoundButton", "SOUND ON", Table.ToggleSound);
-		Table.SoundButtonText = sound.transform.Find("Text").GetComponent<Text>();
-		SoundButton = sound.gameObject;
-		QuitButton = AddButton(root, "QuitButton", "QUIT", Table.QuitButtonClicked).gameObject;
+		Table.SoundButtonText = AddButton(root, "SoundButton", "SOUND ON", Table.ToggleSound).transform.Find("Text").GetComponent<Text>();
+		AddButton(root, "QuitButton", "QUIT", Table.QuitButtonClicked);
 	}
 
 	static GameObject Child(GameObject parent, string name)
