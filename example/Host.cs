@@ -57,7 +57,6 @@ public static class Host
 	public static bool Command(string command)
 	{
 		Engine.Heard.Clear();
-		List<GameObject> slots = Slots();
 		int slot;
 		if (command == "bet")
 			Engine.Click(Table.BetButton.gameObject);
@@ -67,8 +66,8 @@ public static class Host
 			Engine.Click(Table.transform.Find("SoundButton").gameObject);
 		else if (command == "quit")
 			Engine.Click(Table.transform.Find("QuitButton").gameObject);
-		else if (int.TryParse(command, out slot) && slot >= 1 && slot <= slots.Count)
-			Engine.Click(slots[slot - 1]);
+		else if (int.TryParse(command, out slot) && slot >= 1 && slot <= Slots().Count)
+			Engine.Click(Slots()[slot - 1]);
 		else
 			return false;
 		Run();
@@ -89,7 +88,7 @@ public static class Host
 		List<string> lines = new List<string>
 		{
 			Table.CreditText.text + " | " + Table.BetAmountText.text + " | [" + Label(Table.BetButton) + "] [" + Label(Table.DealButton) + "] | [" + Table.SoundButtonText.text + "]",
-			"CARDS: " + string.Join(", ", Slots().Select(c => c.name + (c.transform.Find("HELD").gameObject.activeSelf ? " HELD" : ""))),
+			"CARDS: " + string.Join(", ", Slots().Select(c => c.name + (Held(c) ? " HELD" : ""))),
 		};
 		if (Table.HandText.text != "")
 			lines.Add("HAND: " + Table.HandText.text);
@@ -117,7 +116,14 @@ public static class Host
 			+ string.Concat(Table.HelpBetParents.Select(p => Cell(p.transform.Find("layout"), row).text.PadLeft(6)))));
 	}
 
-	static Text Cell(Transform parent, int row)
+	// Whether the card's HELD marker shows.
+	public static bool Held(GameObject card)
+	{
+		return card.transform.Find("HELD").gameObject.activeSelf;
+	}
+
+	// The pay table's text in that row of a column's layout or of the hand names.
+	public static Text Cell(Transform parent, int row)
 	{
 		return parent.Find(row.ToString()).GetComponent<Text>();
 	}

@@ -54,11 +54,6 @@ public class JobTests
 		return Table.HelpBetHighlight.activeSelf && Table.HelpBetHighlight.transform.parent == Table.HelpBetParents[column - 1].transform;
 	}
 
-	static bool Held(GameObject card)
-	{
-		return card.transform.Find("HELD").gameObject.activeSelf;
-	}
-
 	// Holds all five dealt cards, puts these deck cards in their place, and draws.
 	static void DrawWith(params string[] cards)
 	{
@@ -108,7 +103,7 @@ public class JobTests
 		for (int column = 1; column <= 5; column++)
 		{
 			for (int row = 1; row <= 10; row++)
-				Assert.AreEqual((perCredit[row - 1] * column).ToString(), Table.HelpBetParents[column - 1].transform.Find("layout").Find(row.ToString()).GetComponent<Text>().text);
+				Assert.AreEqual((perCredit[row - 1] * column).ToString(), Host.Cell(Table.HelpBetParents[column - 1].transform.Find("layout"), row).text);
 		}
 		Assert.AreEqual("CREDITS 15", Table.CreditText.text);
 		Assert.AreEqual("BET 1", Table.BetAmountText.text);
@@ -167,15 +162,15 @@ public class JobTests
 
 		Host.Command("deal");
 		Host.Command("1");
-		Assert.IsTrue(Held(Host.Slots()[0]));
+		Assert.IsTrue(Host.Held(Host.Slots()[0]));
 		Assert.IsTrue(GameControl.Instance.PokerHand.Cards[0].Held);
 		CollectionAssert.AreEqual(new[] { "hold" }, Engine.Heard);
 		Host.Command("1");
-		Assert.IsFalse(Held(Host.Slots()[0]));
+		Assert.IsFalse(Host.Held(Host.Slots()[0]));
 
 		Host.Command("deal");
 		Host.Command("2");
-		Assert.IsFalse(Held(Host.Slots()[1]));
+		Assert.IsFalse(Host.Held(Host.Slots()[1]));
 		Assert.IsEmpty(Engine.Heard);
 	}
 
@@ -212,8 +207,8 @@ public class JobTests
 		Assert.AreEqual("FULL HOUSE", Table.HandText.text);
 		Assert.IsTrue(Table.GameOverDisplay.activeSelf);
 		Assert.AreEqual("WIN 6", Table.GameOverText.text);
-		Assert.AreEqual(Color.white, Table.HelpBetNames.Find("7").GetComponent<Text>().color);
-		Assert.AreEqual(Color.white, Table.HelpBetParents[1].transform.Find("layout").Find("7").GetComponent<Text>().color);
+		Assert.AreEqual(Color.white, Host.Cell(Table.HelpBetNames, 7).color);
+		Assert.AreEqual(Color.white, Host.Cell(Table.HelpBetParents[1].transform.Find("layout"), 7).color);
 		Assert.AreEqual(6, Engine.Heard.Count(s => s == "win"));
 	}
 
