@@ -52,11 +52,11 @@ public class PokerHand : IComparable<PokerHand>
     /// </summary>
     public void DrawHand()
     {
-        // Held cards' deck indices are reserved first so a replacement can never repeat a card
-        // still in the hand.
+        // The whole hand's deck indices are reserved first so a replacement can never repeat a
+        // card still held or just discarded.
         List<int> cardsUsed = new List<int>();
-        //Get the remaining cards (held for this round)
-        foreach(Card card in Cards.Where(c=> c.Held == true)) {
+        //Get the cards dealt this round, held or not
+        foreach(Card card in Cards) {
             cardsUsed.Add(GameControl.Instance.Cards.IndexOf(card));
         }
 

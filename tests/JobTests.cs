@@ -177,7 +177,7 @@ public class JobTests
 	[Test]
 	public void Draw_KeepsTheHeldCardsAndReplacesTheRest()
 	{
-		Start(15);
+		Start(50);
 		Host.Command("deal");
 		Host.Command("1");
 		Host.Command("2");
@@ -188,9 +188,18 @@ public class JobTests
 		GameObject[] drawn = Host.Slots().ToArray();
 		Assert.AreSame(dealt[0], drawn[0]);
 		Assert.AreSame(dealt[1], drawn[1]);
-		Assert.AreNotEqual(dealt.Skip(2), drawn.Skip(2));
+		CollectionAssert.IsEmpty(drawn.Skip(2).Intersect(dealt));
 		Assert.AreEqual(5, drawn.Distinct().Count());
 		Assert.AreEqual("DEAL", Label(Table.DealButton));
+
+		// A card just discarded never comes back in the same draw.
+		for (int round = 0; round < 20; round++)
+		{
+			Host.Command("deal");
+			dealt = Host.Slots().ToArray();
+			Host.Command("deal");
+			CollectionAssert.IsEmpty(Host.Slots().Intersect(dealt));
+		}
 	}
 
 	[Test]
