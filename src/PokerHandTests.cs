@@ -17,169 +17,169 @@ public class PokerHandTests
     [Test]
     public void Ace_Through_5_Straight()
     {
-        PokerHand h0 = new PokerHand();
+        PokerHand hand = new PokerHand();
         // All clubs, so every straight here is also a flush. A,3,4,5 plus one wild needs the
         // low-Ace pass.
-        h0.Cards[0] = new Card { Rank = RankType.Ace, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Three, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Ace, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Three, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
 
-        var r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.StraightFlush, r0);
+        var result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.StraightFlush, result);
 
         // Two wilds fill the gap at two and one more at an end.
-        h0.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Three, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Three, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
 
-        r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.StraightFlush, r0);
+        result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.StraightFlush, result);
 
         // A,3,5,6 cannot be bridged by one wild either high or low.
-        h0.Cards[0] = new Card { Rank = RankType.Ace, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Three, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Six, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Ace, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Three, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Six, Suit = SuitType.Clubs };
 
-        r0 = h0.CheckHand();
-        Assert.AreNotEqual(PokerHand.HandType.StraightFlush, r0);
+        result = hand.CheckHand();
+        Assert.AreNotEqual(PokerHand.HandType.StraightFlush, result);
 
         // Three wilds around A and 4 still form a low straight flush. It stays below the royal
         // hands because Ace is not the top card after the low-Ace pass.
-        h0.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Ace, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Ace, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
 
-        r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.StraightFlush, r0);
+        result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.StraightFlush, result);
     }
 
     [Test]
     public void Royal_Wild_Flush()
     {
-        PokerHand h0 = new PokerHand();
+        PokerHand hand = new PokerHand();
         // One wild fills the Jack. Since the hand contains a wild it must score as WildRoyalFlush,
         // not RoyalFlush.
-        h0.Cards[0] = new Card { Rank = RankType.King, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Ace, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Ten, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.King, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Ace, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Ten, Suit = SuitType.Clubs };
 
-        var r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.WildRoyalFlush, r0);
+        var result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.WildRoyalFlush, result);
 
         // The spare wilds push the straight up to Ace.
-        h0.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Ten, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Ten, Suit = SuitType.Clubs };
 
-        r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.WildRoyalFlush, r0);
+        result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.WildRoyalFlush, result);
 
         // Nine through Jack plus two wilds tops out at King, so this is not royal.
-        h0.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Ten, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Jack, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Nine, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Ten, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Jack, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Nine, Suit = SuitType.Clubs };
 
-        r0 = h0.CheckHand();
-        Assert.AreNotEqual(PokerHand.HandType.WildRoyalFlush, r0);
+        result = hand.CheckHand();
+        Assert.AreNotEqual(PokerHand.HandType.WildRoyalFlush, result);
     }
 
     [Test]
     public void Royal_Flush()
     {
-        PokerHand h0 = new PokerHand();
+        PokerHand hand = new PokerHand();
         // Input order is unsorted on purpose, since CheckHand sorts internally.
-        h0.Cards[0] = new Card { Rank = RankType.King, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Ace, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Jack, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Ten, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.King, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Ace, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Jack, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Ten, Suit = SuitType.Clubs };
 
-        var r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.RoyalFlush, r0);        
+        var result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.RoyalFlush, result);        
     }
 
     [Test]
     public void Four_Deuces()
     {
-        PokerHand h0 = new PokerHand();
+        PokerHand hand = new PokerHand();
         // Four wilds outrank any five of a kind the Queen could make because FourDeuces is checked
         // earlier.
-        h0.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
 
-        var r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.FourDeuces, r0);        
+        var result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.FourDeuces, result);        
     }
 
     [Test]
     public void Five_Of_A_Kind()
     {
-        PokerHand h0 = new PokerHand();
+        PokerHand hand = new PokerHand();
         // Three Queens plus two wilds reach five.
-        h0.Cards[0] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
 
-        var r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.FiveOfAKind, r0);
+        var result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.FiveOfAKind, result);
     }
 
     [Test]
     public void Four_Of_A_Kind()
     {
-        PokerHand h0 = new PokerHand();
+        PokerHand hand = new PokerHand();
         // The two wilds join the Queen pair to make four. The Jack blocks five of a kind.
-        h0.Cards[0] = new Card { Rank = RankType.Jack, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Jack, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Queen, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
 
-        var r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.FourOfAKind, r0);        
+        var result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.FourOfAKind, result);        
     }
 
     [Test]
     public void Full_House()
     {
-        PokerHand h0 = new PokerHand();
+        PokerHand hand = new PokerHand();
         // Natural full house, with no wilds.
-        h0.Cards[0] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
 
-        var r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.FullHouse, r0);
+        var result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.FullHouse, result);
 
         // One wild with two natural pairs makes a full house, not two pairs.
-        h0.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
-        h0.Cards[1] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
-        h0.Cards[2] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
-        h0.Cards[3] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
-        h0.Cards[4] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
+        hand.Cards[0] = new Card { Rank = RankType.Wild, Suit = SuitType.Clubs };
+        hand.Cards[1] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
+        hand.Cards[2] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
+        hand.Cards[3] = new Card { Rank = RankType.Four, Suit = SuitType.Clubs };
+        hand.Cards[4] = new Card { Rank = RankType.Five, Suit = SuitType.Clubs };
 
-        r0 = h0.CheckHand();
-        Assert.AreEqual(PokerHand.HandType.FullHouse, r0);
+        result = hand.CheckHand();
+        Assert.AreEqual(PokerHand.HandType.FullHouse, result);
     }
 }
