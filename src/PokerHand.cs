@@ -141,12 +141,12 @@ public class PokerHand : IComparable<PokerHand>
     {
         for (int i = 4; i >= 0; i--)
         {
-            RankType tR = this.Cards[i].Rank;
-            RankType oR = other.Cards[i].Rank;
+            RankType thisRank = this.Cards[i].Rank;
+            RankType otherRank = other.Cards[i].Rank;
 
-            if (tR > oR)
+            if (thisRank > otherRank)
                 return 1;
-            if (tR < oR)
+            if (thisRank < otherRank)
                 return -1;
         }
 
@@ -200,9 +200,9 @@ public class PokerHand : IComparable<PokerHand>
         int wildCount = Cards.Count(c => c.Rank == RankType.Wild);
         int spacesBetweenCards = CalculateSpacesInStraight(wildCount);
 
-        int lowestValidWild = wildCount - spacesBetweenCards;
-        // Leftover wilds extend the top of the straight but never past 14 (Ace).
-        return (RankType)Math.Min((int)Cards[4].Rank + lowestValidWild, 14);
+        int spareWilds = wildCount - spacesBetweenCards;
+        // Leftover wilds extend the top of the straight but never past Ace.
+        return (RankType)Math.Min((int)Cards[4].Rank + spareWilds, (int)RankType.Ace);
     }
 
     /// <summary>
@@ -242,20 +242,20 @@ public class PokerHand : IComparable<PokerHand>
         if (spacesBetweenCards - wildCount <= 0)
             return true;
 
-        for (int iY = 0; iY < Cards.Length; iY++)
+        for (int i = 0; i < Cards.Length; i++)
         {
-            if (Cards[iY].Rank == RankType.Ace)
-                Cards[iY].Rank = RankType.LowAce;
+            if (Cards[i].Rank == RankType.Ace)
+                Cards[i].Rank = RankType.LowAce;
         }
         Sort();
 
         spacesBetweenCards = CalculateSpacesInStraight(wildCount);
 
         // Aces are restored and the hand re-sorted, so Cards is left sorted with Ace high.
-        for (int iZ = 0; iZ < Cards.Length; iZ++)
+        for (int i = 0; i < Cards.Length; i++)
         {
-            if (Cards[iZ].Rank == RankType.LowAce)
-                Cards[iZ].Rank = RankType.Ace;
+            if (Cards[i].Rank == RankType.LowAce)
+                Cards[i].Rank = RankType.Ace;
         }
         Sort();
 
