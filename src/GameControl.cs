@@ -56,8 +56,8 @@ public class GameControl : MonoBehaviour {
 			for (int rankId = 0; rankId < 13; rankId++)
 			{
 				Card newCard = new Card();
-				// Rank values start at 2, so rankId 0 is a two and rankId 12 is rank 14.
-				newCard.Rank = (RankType)(rankId + 2);
+				// Ranks start at Two, so rankId 0 is a Two and rankId 12 an Ace.
+				newCard.Rank = RankType.Two + rankId;
 				newCard.Suit = (SuitType) suitId;
 				// Sprites must be ordered suit by suit, 13 ranks each: suit 1 with rank index 0 is
 				// image 13.
