@@ -65,51 +65,50 @@ public class GameplayScene : MonoBehaviour
 		{
 			Transform betAmountLayout = HelpBetParents[i].transform.Find("layout");
 			Transform payoutText = betAmountLayout.Find("1");
-			int multiplier = GameControl.Instance.Payout.RoyalFlush * (i+1);
-			payoutText.GetComponent<Text>().text = multiplier.ToString();
+			int payout = GameControl.Instance.Payout.RoyalFlush * (i+1);
+			payoutText.GetComponent<Text>().text = payout.ToString();
 
 			payoutText = betAmountLayout.Find("2");
-			multiplier = GameControl.Instance.Payout.FourDeuces * (i+1);
-			payoutText.GetComponent<Text>().text = multiplier.ToString();
+			payout = GameControl.Instance.Payout.FourDeuces * (i+1);
+			payoutText.GetComponent<Text>().text = payout.ToString();
 
 			payoutText = betAmountLayout.Find("3");
-			multiplier = GameControl.Instance.Payout.WildRoyalFlush * (i+1);
-			payoutText.GetComponent<Text>().text = multiplier.ToString();
+			payout = GameControl.Instance.Payout.WildRoyalFlush * (i+1);
+			payoutText.GetComponent<Text>().text = payout.ToString();
 
 			payoutText = betAmountLayout.Find("4");
-			multiplier = GameControl.Instance.Payout.FiveOfAKind * (i+1);
-			payoutText.GetComponent<Text>().text = multiplier.ToString();
+			payout = GameControl.Instance.Payout.FiveOfAKind * (i+1);
+			payoutText.GetComponent<Text>().text = payout.ToString();
 
 			payoutText = betAmountLayout.Find("5");
-			multiplier = GameControl.Instance.Payout.StraightFlush * (i+1);
-			payoutText.GetComponent<Text>().text = multiplier.ToString();
+			payout = GameControl.Instance.Payout.StraightFlush * (i+1);
+			payoutText.GetComponent<Text>().text = payout.ToString();
 
 			payoutText = betAmountLayout.Find("6");
-			multiplier = GameControl.Instance.Payout.FourOfAKind * (i+1);
-			payoutText.GetComponent<Text>().text = multiplier.ToString();
+			payout = GameControl.Instance.Payout.FourOfAKind * (i+1);
+			payoutText.GetComponent<Text>().text = payout.ToString();
 
 			payoutText = betAmountLayout.Find("7");
-			multiplier = GameControl.Instance.Payout.FullHouse * (i+1);
-			payoutText.GetComponent<Text>().text = multiplier.ToString();
+			payout = GameControl.Instance.Payout.FullHouse * (i+1);
+			payoutText.GetComponent<Text>().text = payout.ToString();
 
 			payoutText = betAmountLayout.Find("8");
-			multiplier = GameControl.Instance.Payout.Flush * (i+1);
-			payoutText.GetComponent<Text>().text = multiplier.ToString();
+			payout = GameControl.Instance.Payout.Flush * (i+1);
+			payoutText.GetComponent<Text>().text = payout.ToString();
 
 			payoutText = betAmountLayout.Find("9");
-			multiplier = GameControl.Instance.Payout.Straight * (i+1);
-			payoutText.GetComponent<Text>().text = multiplier.ToString();
+			payout = GameControl.Instance.Payout.Straight * (i+1);
+			payoutText.GetComponent<Text>().text = payout.ToString();
 
 			payoutText = betAmountLayout.Find("10");
-			multiplier = GameControl.Instance.Payout.ThreeOfAKind * (i+1);
-			payoutText.GetComponent<Text>().text = multiplier.ToString();
+			payout = GameControl.Instance.Payout.ThreeOfAKind * (i+1);
+			payoutText.GetComponent<Text>().text = payout.ToString();
 		}
 
 		CreditText.text = "CREDITS " + GameControl.Instance.GameSave.Credits.ToString();
 		if (GameControl.Instance.GameSave.Credits <= 0)
 		{
-			Text BetButtonText = BetButton.transform.Find("Text").GetComponent<Text>();
-			BetButtonText.text = "ADD CREDITS";	
+			BetButton.transform.Find("Text").GetComponent<Text>().text = "ADD CREDITS";
 		}
 
 		// The bet starts at 1 only when there are credits; otherwise CurrentBet stays 0 and both
@@ -121,8 +120,7 @@ public class GameplayScene : MonoBehaviour
 		}
 		else
 		{
-			Text DealButtonText = DealButton.transform.Find("Text").GetComponent<Text>();
-			DealButtonText.text = "ADD CREDITS";	
+			DealButton.transform.Find("Text").GetComponent<Text>().text = "ADD CREDITS";
 		}
 	}
 
@@ -262,9 +260,9 @@ public class GameplayScene : MonoBehaviour
 
 		for (int i = 0; i < 5; i++)
 		{
-			foreach (Transform name in HelpBetParents[i].transform.Find("layout"))
+			foreach (Transform payoutText in HelpBetParents[i].transform.Find("layout"))
 			{
-				name.GetComponent<Text>().color = new Color(1f, 1f, 0f);
+				payoutText.GetComponent<Text>().color = new Color(1f, 1f, 0f);
 			}
 		}
 
@@ -408,15 +406,12 @@ public class GameplayScene : MonoBehaviour
 			BetButton.interactable = true;
 			if (GameControl.Instance.GameSave.Credits <= 0)
 			{
-				Text BetButtonText = BetButton.transform.Find("Text").GetComponent<Text>();
-				BetButtonText.text = "ADD CREDITS";	
-				Text DealButtonText = DealButton.transform.Find("Text").GetComponent<Text>();
-				DealButtonText.text = "ADD CREDITS";	
+				BetButton.transform.Find("Text").GetComponent<Text>().text = "ADD CREDITS";
+				DealButton.transform.Find("Text").GetComponent<Text>().text = "ADD CREDITS";
 			}
 			else
 			{
-				Text DealButtonText = DealButton.transform.Find("Text").GetComponent<Text>();
-				DealButtonText.text = "DEAL";	
+				DealButton.transform.Find("Text").GetComponent<Text>().text = "DEAL";
 			}
 
 			// The bet is cut to the remaining credits: a bet of 5 with 3 left becomes 3, and with
