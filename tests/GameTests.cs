@@ -7,7 +7,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 
 // Each test starts the game from scene 0 as the example does, with its data in a fresh folder.
-public class JobTests
+public class GameTests
 {
 	string dataPath;
 
